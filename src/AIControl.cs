@@ -609,13 +609,8 @@ public class AIControl : MonoBehaviour
                 break;
             case Type.Boss:
                 {
-                    // The pattern is advanced before it is read, so entry 0 ("1:...") is never
-                    // used; the first hit reads entry 1, and once index reaches the last entry
-                    // every later hit repeats it.
-                    if (index< (arr.Length-1))
-                    {
-                        index++;
-                    }
+                    // Hit k reads entry k ("k:..."); the index advances after the read, and once
+                    // it reaches the last entry every later hit repeats it.
                     string[] linestart1 = arr[index].Split(':');
                     // Acts only when the entry's leading number equals index + 1, so the step list
                     // has to stay in order with no gaps; a mismatched entry means the hit moves
@@ -678,6 +673,10 @@ public class AIControl : MonoBehaviour
                             }
                         }
                        
+                    }
+                    if (index< (arr.Length-1))
+                    {
+                        index++;
                     }
                 }
                 break;
@@ -826,9 +825,9 @@ public class AIControl : MonoBehaviour
             MenuControl.menucontrol.ScoreEnemyKilled.text = MenuControl.menucontrol.EnemyKilledCount.ToString();
             MissionManager.missionmanager.KillEnemy(ID, Player.IDtype, Player.UseUltimate, RightSide);
             Int.EnemyKilledCount += 1;
-            // Rage goes up by 1 only while it is at most 30, so it can reach 31. It does not grow
+            // Rage goes up by 1 only while it is below 30, so it stops at 30. It does not grow
             // during the ultimate.
-            if (gamecontrol.RageCount <= 30 && Player.TimeUltimate == false)
+            if (gamecontrol.RageCount < 30 && Player.TimeUltimate == false)
             {
                 gamecontrol.RageCount = gamecontrol.RageCount + 1;
                 gamecontrol.ControlRageBar();

@@ -62,7 +62,8 @@ public class BuyItem : MonoBehaviour {
         }
     }
 	/// <summary>
-	/// Levels stop at 5, and nothing happens while coins are short. The first buy of ID 2 or 5
+	/// Levels stop at 5, and nothing happens while coins are short of the shown price (Price +
+	/// 250). The first buy of ID 2 or 5
 	/// unlocks it and later buys add levels; ID 4 unlocks once and hides this button. Coins are
 	/// deducted after the switch, using Price as it stands by then.
 	/// </summary>
@@ -70,7 +71,7 @@ public class BuyItem : MonoBehaviour {
     {
         if (LvUpgrade >= 5)
             return;
-        if (Price > CoinManager.coinmanger.Coin)
+        if (Price + 250 > CoinManager.coinmanger.Coin)
             return;
         switch(ID)
         {

@@ -100,6 +100,8 @@ public class DataManager : MonoBehaviour {
             if (MenuControl.menucontrol.helmet.Count > 0)
             {
                 int index = UnityEngine.Random.Range(0, MenuControl.menucontrol.helmet.Count);
+                MenuControl.menucontrol.helmet[index].Unlocked = true;
+                MenuControl.menucontrol.helmet[index].CheckUnlock();
                 MenuControl.menucontrol.helmet[index].ChooseItem();
                 MenuControl.menucontrol.PanelTraThuong.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
@@ -119,6 +121,8 @@ public class DataManager : MonoBehaviour {
             if (MenuControl.menucontrol.WeaponRiu.Count > 0)
             {
                 int index = UnityEngine.Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
+                MenuControl.menucontrol.WeaponRiu[index].Unlocked = true;
+                MenuControl.menucontrol.WeaponRiu[index].CheckUnlock();
                 MenuControl.menucontrol.WeaponRiu[index].ChooseItem();
                 MenuControl.menucontrol.PanelTraThuong.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
@@ -139,6 +143,8 @@ public class DataManager : MonoBehaviour {
             if (MenuControl.menucontrol.WeaponRiu.Count > 0)
             {
                 int index = UnityEngine.Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
+                MenuControl.menucontrol.WeaponRiu[index].Unlocked = true;
+                MenuControl.menucontrol.WeaponRiu[index].CheckUnlock();
                 MenuControl.menucontrol.WeaponRiu[index].ChooseItem();
                 MenuControl.menucontrol.PanelTraThuong.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
@@ -203,6 +209,8 @@ public class DataManager : MonoBehaviour {
             if (MenuControl.menucontrol.helmet.Count > 0)
             {
                 int index = UnityEngine.Random.Range(0, MenuControl.menucontrol.helmet.Count);
+                MenuControl.menucontrol.helmet[index].Unlocked = true;
+                MenuControl.menucontrol.helmet[index].CheckUnlock();
                 MenuControl.menucontrol.helmet[index].ChooseItem();
                 MenuControl.menucontrol.PanelTraThuong.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
@@ -222,6 +230,8 @@ public class DataManager : MonoBehaviour {
             {
                 int index = UnityEngine.Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
                 Debug.Log(index);
+                MenuControl.menucontrol.WeaponRiu[index].Unlocked = true;
+                MenuControl.menucontrol.WeaponRiu[index].CheckUnlock();
                 MenuControl.menucontrol.WeaponRiu[index].ChooseItem();
                 MenuControl.menucontrol.PanelTraThuong.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
@@ -242,6 +252,8 @@ public class DataManager : MonoBehaviour {
             if (MenuControl.menucontrol.WeaponRiu.Count > 0)
             {
                 int index = UnityEngine.Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
+                MenuControl.menucontrol.WeaponRiu[index].Unlocked = true;
+                MenuControl.menucontrol.WeaponRiu[index].CheckUnlock();
                 MenuControl.menucontrol.WeaponRiu[index].ChooseItem();
                 MenuControl.menucontrol.PanelTraThuong.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;

@@ -76,8 +76,8 @@ public class LeftWave : MonoBehaviour
         else
        if (AILeftCount > 30 && AILeftCount < 50)
         {
-            // For spawns 31 to 49, rolls 0–50 give type 0 and 51–69 give type 1. Rolls 71–89 give
-            // type 2, and 70 and 90–99 give type 3.
+            // For spawns 31 to 49, rolls 0–50 give type 0 and 51–69 give type 1. Rolls 70–89 give
+            // type 2, and 90–99 give type 3.
             int i = Random.Range(0, 100);
             if (i <= 50)
             {
@@ -89,7 +89,7 @@ public class LeftWave : MonoBehaviour
                 IdAISpawn = 1;
             }
             else
-                if (i > 70 && i < 90)
+                if (i >= 70 && i < 90)
             {
                 IdAISpawn = 2;
             }
@@ -106,8 +106,8 @@ public class LeftWave : MonoBehaviour
         else
    if (AILeftCount > 50)
         {
-            // Beyond spawn 50, rolls 71–75 and 55 also fall through to later branches. 95–99, plus
-            // 55 and 75, give type 4.
+            // Beyond spawn 50, rolls 0–35 give type 0, 36–54 type 1, 55–74 type 2, 75–94 type 3
+            // and 95–99 type 4.
             int i = Random.Range(0, 100);
             if (i <= 35)
             {
@@ -119,12 +119,12 @@ public class LeftWave : MonoBehaviour
                 IdAISpawn = 1;
             }
             else
-                   if (i > 55 && i < 75)
+                   if (i >= 55 && i < 75)
             {
                 IdAISpawn = 2;
             }
             else
-                 if (i > 75 && i < 95)
+                 if (i >= 75 && i < 95)
             {
                 IdAISpawn = 3;
             }

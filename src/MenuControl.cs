@@ -510,10 +510,9 @@ public class MenuControl : MonoBehaviour {
 
 	public void BtnUnlockRandom(){
 		if (GridWeapon.activeSelf) {
-			// The button is refused when price equals the balance too, so a purchase always leaves
-			// at least one coin. Example: price 500 with 500 coins plays the no-money sound and
-			// returns.
-			if (GridWeapon.transform.GetChild (0).GetComponent<UICenterOnChild> ().centeredObject.GetComponent<PriceUnlock> ().Price >= PlayerPrefs.GetInt ("Coin")) {
+			// The button is refused when the price is above the balance. Example: price 500 with
+			// 499 coins plays the no-money sound and returns.
+			if (GridWeapon.transform.GetChild (0).GetComponent<UICenterOnChild> ().centeredObject.GetComponent<PriceUnlock> ().Price > PlayerPrefs.GetInt ("Coin")) {
 				Sound.sound.Hettien ();
 				return;
 			}
@@ -525,7 +524,7 @@ public class MenuControl : MonoBehaviour {
 
 			CoinManager.coinmanger.ReduceCoin (GridWeapon.transform.GetChild (0).GetComponent<UICenterOnChild> ().centeredObject.GetComponent<PriceUnlock> ().Price);
 		} else {
-			if (GridHelmet.transform.GetChild (0).GetComponent<UICenterOnChild> ().centeredObject.GetComponent<PriceUnlock> ().Price >= PlayerPrefs.GetInt ("Coin")) {
+			if (GridHelmet.transform.GetChild (0).GetComponent<UICenterOnChild> ().centeredObject.GetComponent<PriceUnlock> ().Price > PlayerPrefs.GetInt ("Coin")) {
 				Sound.sound.Hettien ();
 				return;
 			}
@@ -550,9 +549,8 @@ public class MenuControl : MonoBehaviour {
 
 		float waitTime = 0.12f;
 
-		// The first pass is a shuffle that swaps position n with any index in the whole list. The
-		// swap loops for the second and third rounds start with n already at 1, so those rounds
-		// replay the same order without reshuffling.
+		// Each of the three rounds is a shuffle that swaps position n with any index in the whole
+		// list.
 		int n = hatitemids.Count;
 		while (n > 1) { 
 			n--;  
@@ -578,6 +576,7 @@ public class MenuControl : MonoBehaviour {
 		// the current step.
 		HatItems[hatitemids[hatitemids.Count-1]].Ting(true, false);
 
+		n = hatitemids.Count;
 		while (n > 1) { 
 			n--;  
 			int k = Random.Range(0, hatitemids.Count);
@@ -598,6 +597,7 @@ public class MenuControl : MonoBehaviour {
 
 		HatItems[hatitemids[hatitemids.Count-1]].Ting(true, false);
 
+		n = hatitemids.Count;
 		while (n > 1) { 
 			n--;  
 			int k = Random.Range(0, hatitemids.Count);
@@ -663,6 +663,7 @@ public class MenuControl : MonoBehaviour {
 
 		ballItems[ballitemids[ballitemids.Count-1]].Ting(true, false);
 
+		n = ballitemids.Count;
 		while (n > 1) { 
 			n--;  
 			int k = Random.Range(0, ballitemids.Count);
@@ -683,6 +684,7 @@ public class MenuControl : MonoBehaviour {
 
 		ballItems[ballitemids[ballitemids.Count-1]].Ting(true, false);
 
+		n = ballitemids.Count;
 		while (n > 1) { 
 			n--;  
 			int k = Random.Range(0, ballitemids.Count);
@@ -736,7 +738,7 @@ public class MenuControl : MonoBehaviour {
 	public void DoneOpenGift(){
 		OpenGift.SetActive (false);
 		// The index is kept in RewardCoin so BtnClaimTrathuong pays the same amount shown in the
-		// label; claiming without opening a gift first pays CoinReward[0].
+		// label.
 		RewardCoin = Random.Range (0, CoinReward.Length);
 		LabelTrathuong.text = MultiLanguage.multiLanguage.Yougain.text + " " + CoinReward [RewardCoin].ToString () + " " + MultiLanguage.multiLanguage.Coins;
 		LuckySpinUI.IDtrathuong = 1;
@@ -753,7 +755,14 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public void BtnClaimTrathuong(){
-		CoinManager.coinmanger.AddCoinForPrice (CoinReward[RewardCoin], 1);
+		// IDtrathuong says what the panel shows: 1 a gift's coins, 5 the boss's 400, 2 an item
+		// that is already granted.
+		if (LuckySpinUI.IDtrathuong == 1) {
+			CoinManager.coinmanger.AddCoinForPrice (CoinReward[RewardCoin], 1);
+		} else if (LuckySpinUI.IDtrathuong == 5) {
+			CoinManager.coinmanger.AddCoinForPrice (400, 1);
+		}
+		PanelTraThuong.SetActive (false);
 		Sound.sound.ClickButton ();
 	}
 
