@@ -370,10 +370,9 @@ namespace UnityEngine
                 if (Time.now >= p.at - 1e-6)
                 {
                     destroys.Remove(p);
-                    GameObject go = p.target as GameObject;
-                    if (go != null)
-                        DestroyNow(go);
-                    else if (!ReferenceEquals(p.target, null))
+                    if (p.target is GameObject)
+                        DestroyNow((GameObject)p.target);
+                    else if (p.target is Component && !p.target.destroyed)
                         DestroyComponent((Component)p.target);
                 }
             }
