@@ -36,7 +36,10 @@ public class Host
             Frame();
     }
 
-    /// <summary>Runs one command, then a frame, and returns what changed on screen.</summary>
+    /// <summary>
+    /// Runs one command and returns what changed on screen; input is followed by 0.2 s of frames,
+    /// the moment it takes to see its effect.
+    /// </summary>
     public List<string> Run(string command)
     {
         string[] word = command.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -55,6 +58,7 @@ public class Host
         else if (word.Length == 2 && word[0] == "wait")
         {
             Wait(float.Parse(word[1], CultureInfo.InvariantCulture));
+            return Changes();
         }
         else if (word.Length == 2)
         {
@@ -67,7 +71,7 @@ public class Host
         {
             return new List<string> { "unknown command: " + command };
         }
-        Frame();
+        Wait(0.2f);
         return Changes();
     }
 
