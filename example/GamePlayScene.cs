@@ -59,9 +59,10 @@ public static class GamePlayScene
         game.Bg3 = bg[2];
         game.baseDistance = 1;
         game.baseSide = 6;
-        game.TimeUltimate = 10;
-        game.TimeUltimate2 = 15;
-        game.TimeUltimate3 = 20;
+        // CoroUltimate fills every slot toward 30 at the start, so each slot takes 30 s.
+        game.TimeUltimate = 30;
+        game.TimeUltimate2 = 30;
+        game.TimeUltimate3 = 30;
         game.PrefabCoin = Go("Coin", train.transform, false);
         game.PrefabCoin.AddComponent<BoxCollider2D>().isTrigger = true;
         Fill(game.PrefabCoin.AddComponent<ControlCoin>());
