@@ -43,10 +43,10 @@ public static class GamePlayScene
         Go("Control", null).AddComponent<Control>();
         Go("FPS", null).AddComponent<FPSDisplay>();
 
-        Transform home = Panel("PanelHome", ui, true).transform;
-        Transform ingame = Panel("PanelIngame", ui, true).transform;
+        Transform home = Go("PanelHome", ui, true).transform;
+        Transform ingame = Go("PanelIngame", ui, true).transform;
         Fade(ingame.gameObject, 0);
-        Transform shop = Panel("PanelShop", ui, true).transform;
+        Transform shop = Go("PanelShop", ui, true).transform;
         shop.localScale = Vector3.zero;
 
         GameControl game = Go("GameControl", null).AddComponent<GameControl>();
@@ -115,25 +115,25 @@ public static class GamePlayScene
         menu.PanelHome = home.gameObject;
         menu.PanelIngame = ingame.gameObject;
         menu.PanelShop = shop.gameObject;
-        menu.PanelMenu = Panel("PanelMenu", ui, true);
+        menu.PanelMenu = Go("PanelMenu", ui, true);
         Fade(menu.PanelMenu, 0);
-        menu.PanelinMenu = new[] { Panel("PanelGoal", menu.PanelMenu.transform, false), Panel("PanelSetting", menu.PanelMenu.transform, false), Panel("PanelStats", menu.PanelMenu.transform, false) };
+        menu.PanelinMenu = new[] { Go("PanelGoal", menu.PanelMenu.transform, false), Go("PanelSetting", menu.PanelMenu.transform, false), Go("PanelStats", menu.PanelMenu.transform, false) };
         // The shop pages are on at load, hidden by the shop's zero scale, so that every item in them
         // registers with MenuControl.
-        menu.PanelInShop = new[] { Panel("PanelPurchase", shop, true), Panel("PanelWorkshop", shop, true), Panel("PanelItems", shop, true) };
+        menu.PanelInShop = new[] { Go("PanelPurchase", shop, true), Go("PanelWorkshop", shop, true), Go("PanelItems", shop, true) };
         foreach (GameObject panel in menu.PanelinMenu)
             Fade(panel, 1);
         foreach (GameObject panel in menu.PanelInShop)
             Fade(panel, 1);
-        menu.PanelSettingIngame = Panel("PanelSettingIngame", ui, true);
+        menu.PanelSettingIngame = Go("PanelSettingIngame", ui, true);
         Fade(menu.PanelSettingIngame, 0);
-        menu.PanelGameOver = Panel("PanelGameOver", ui, false);
-        menu.PanelTraThuong = Panel("PanelTraThuong", ui, false);
+        menu.PanelGameOver = Go("PanelGameOver", ui, false);
+        menu.PanelTraThuong = Go("PanelTraThuong", ui, false);
         Tween<TweenScale>(menu.PanelTraThuong).from = Vector3.zero;
-        menu.PanelVipAcess = Panel("PanelVipAcess", ui, false);
+        menu.PanelVipAcess = Go("PanelVipAcess", ui, false);
         Tween<TweenScale>(menu.PanelVipAcess).from = Vector3.zero;
-        menu.PanelDieukien = Panel("PanelDieukien", ui, false);
-        menu.PanelLuckySpin = Panel("PanelLuckySpin", ui, false);
+        menu.PanelDieukien = Go("PanelDieukien", ui, false);
+        menu.PanelLuckySpin = Go("PanelLuckySpin", ui, false);
         menu.MissionIngameTop = Go("MissionIngameTop", ingame);
         Fade(menu.MissionIngameTop, 0);
         menu.BgRain = Fade(Go("BgRain", ui), 0);
@@ -250,7 +250,7 @@ public static class GamePlayScene
         }
 
         DataManager data = Go("DataManager", null).AddComponent<DataManager>();
-        data.PanelDailyBonus = Panel("PanelDailyBonus", ui, false);
+        data.PanelDailyBonus = Go("PanelDailyBonus", ui, false);
         data.GroupDailyBonus = Go("GroupDailyBonus", data.PanelDailyBonus.transform);
         data.coinDaily = new[] { 100, 150, 200, 250, 300, 350, 400, 450, 500, 550 };
         data.listDailyItem = new DailyBonus[10];
@@ -287,11 +287,6 @@ public static class GamePlayScene
         }
         go.SetActive(active);
         return go;
-    }
-
-    static GameObject Panel(string name, Transform parent, bool active)
-    {
-        return Go(name, parent, active);
     }
 
     static GameObject Prefab(string name)
