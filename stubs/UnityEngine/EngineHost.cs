@@ -342,16 +342,20 @@ namespace UnityEngine
             invokes.Add(p);
         }
 
+        // Takes the entries whose time has come out of the list, oldest first.
+        static List<Pending> Due(List<Pending> list)
+        {
+            List<Pending> due = list.FindAll(p => Time.now >= p.at - 1e-6);
+            list.RemoveAll(due.Contains);
+            return due;
+        }
+
         static void RunInvokes()
         {
-            foreach (Pending p in invokes.ToArray())
+            foreach (Pending p in Due(invokes))
             {
-                if (Time.now >= p.at - 1e-6)
-                {
-                    invokes.Remove(p);
-                    if (!p.owner.destroyed)
-                        Call(p.owner, p.method, null, false);
-                }
+                if (!p.owner.destroyed)
+                    Call(p.owner, p.method, null, false);
             }
         }
 
@@ -365,16 +369,12 @@ namespace UnityEngine
 
         static void RunDestroys()
         {
-            foreach (Pending p in destroys.ToArray())
+            foreach (Pending p in Due(destroys))
             {
-                if (Time.now >= p.at - 1e-6)
-                {
-                    destroys.Remove(p);
-                    if (p.target is GameObject)
-                        DestroyNow((GameObject)p.target);
-                    else if (p.target is Component && !p.target.destroyed)
-                        DestroyComponent((Component)p.target);
-                }
+                if (p.target is GameObject)
+                    DestroyNow((GameObject)p.target);
+                else if (p.target is Component && !p.target.destroyed)
+                    DestroyComponent((Component)p.target);
             }
         }
 
