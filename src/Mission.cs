@@ -27,7 +27,14 @@ public class Mission : MonoBehaviour
             // The boss counts as beaten once AIControl has cleared BattleBoss.
             gameObject.SetActive(true);
             LabelText.text = manager.BossText();
-            LabelProgress.text = (manager.BattleBoss ? 0 : 1) + "/1";
+            if (manager.BattleBoss)
+            {
+                LabelProgress.text = "0/1";
+            }
+            else
+            {
+                LabelProgress.text = "1/1";
+            }
             Done.SetActive(!manager.BattleBoss);
         }
         else

@@ -25,7 +25,17 @@ public class MissionManager : MonoBehaviour
     {
         // AIControl writes 0 here when the boss dies.
         get { return PlayerPrefs.GetInt("BattleBoss") == 1; }
-        set { PlayerPrefs.SetInt("BattleBoss", value ? 1 : 0); }
+        set
+        {
+            if (value)
+            {
+                PlayerPrefs.SetInt("BattleBoss", 1);
+            }
+            else
+            {
+                PlayerPrefs.SetInt("BattleBoss", 0);
+            }
+        }
     }
     private void Awake()
     {
@@ -51,7 +61,22 @@ public class MissionManager : MonoBehaviour
         // miss and ultimate kills, slot 2 is survival except every fourth level (3, 7, 11 ...),
         // which asks for an unlock, weapon and helmet in turn. The three ids never clash.
         int[] skill = { 4, 3, 6 };
-        int[] ids = { lv % 2 == 1 ? 1 : 2, skill[lv % 3], lv % 4 == 3 ? (lv / 4 % 2 == 0 ? 7 : 8) : 5 };
+        int[] ids = { 2, skill[lv % 3], 5 };
+        if (lv % 2 == 1)
+        {
+            ids[0] = 1;
+        }
+        if (lv % 4 == 3)
+        {
+            if (lv / 4 % 2 == 0)
+            {
+                ids[2] = 7;
+            }
+            else
+            {
+                ids[2] = 8;
+            }
+        }
         for (int slot = 0; slot < ids.Length; slot++)
         {
             nhiemvu.Add(new Nhiemvu(slot, ids[slot], Target(ids[slot], lv)));
@@ -113,13 +138,25 @@ public class MissionManager : MonoBehaviour
         // With every weapon (or helmet) in the shop already open, an unlock task counts as done.
         if (id == 7)
         {
-            List<WeaponChoose> list = MenuControl.menucontrol.WeaponShop;
-            return list.Count > 0 && !list.Exists(w => !w.Unlocked);
+            foreach (WeaponChoose weapon in MenuControl.menucontrol.WeaponShop)
+            {
+                if (!weapon.Unlocked)
+                {
+                    return false;
+                }
+            }
+            return MenuControl.menucontrol.WeaponShop.Count > 0;
         }
         if (id == 8)
         {
-            List<HelmetChoose> list = MenuControl.menucontrol.HelmetShop;
-            return list.Count > 0 && !list.Exists(h => !h.Unlocked);
+            foreach (HelmetChoose helmet in MenuControl.menucontrol.HelmetShop)
+            {
+                if (!helmet.Unlocked)
+                {
+                    return false;
+                }
+            }
+            return MenuControl.menucontrol.HelmetShop.Count > 0;
         }
         return false;
     }
@@ -139,7 +176,11 @@ public class MissionManager : MonoBehaviour
         {
             if (task.id == id && !task.Done)
             {
-                task.Soluonghientai = System.Math.Min(task.TargetValue, task.Soluonghientai + value);
+                task.Soluonghientai += value;
+                if (task.Soluonghientai > task.TargetValue)
+                {
+                    task.Soluonghientai = task.TargetValue;
+                }
             }
         }
     }
@@ -186,7 +227,11 @@ public class MissionManager : MonoBehaviour
         {
             if (task.id == 5 && time > task.Soluonghientai)
             {
-                task.Soluonghientai = System.Math.Min(task.TargetValue, time);
+                task.Soluonghientai = time;
+                if (task.Soluonghientai > task.TargetValue)
+                {
+                    task.Soluonghientai = task.TargetValue;
+                }
             }
         }
         RefreshRows();
@@ -196,7 +241,14 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public void UnlockItem(int type)
     {
-        AddProgress(type == 1 ? 7 : 8, 1);
+        if (type == 1)
+        {
+            AddProgress(7, 1);
+        }
+        else
+        {
+            AddProgress(8, 1);
+        }
         RefreshRows();
     }
     public void ChangeLanguage()
@@ -205,7 +257,14 @@ public class MissionManager : MonoBehaviour
     }
     public void CheckLevelMission()
     {
-        LabelLevel.text = (Vietnamese ? "CẤP ĐỘ " : "LEVEL ") + LevelMission;
+        if (Vietnamese)
+        {
+            LabelLevel.text = "CẤP ĐỘ " + LevelMission;
+        }
+        else
+        {
+            LabelLevel.text = "LEVEL " + LevelMission;
+        }
     }
     static bool Vietnamese
     {
@@ -217,25 +276,61 @@ public class MissionManager : MonoBehaviour
         switch (task.id)
         {
             case 1:
-                return Vietnamese ? "Hạ " + n + " kẻ địch" : "Kill " + n + " enemies";
+                if (Vietnamese)
+                {
+                    return "Hạ " + n + " kẻ địch";
+                }
+                return "Kill " + n + " enemies";
             case 2:
-                return Vietnamese ? "Đạt " + n + " điểm" : "Score " + n + " points";
+                if (Vietnamese)
+                {
+                    return "Đạt " + n + " điểm";
+                }
+                return "Score " + n + " points";
             case 3:
-                return Vietnamese ? "Nhặt " + n + " xu combo" : "Collect " + n + " combo coins";
+                if (Vietnamese)
+                {
+                    return "Nhặt " + n + " xu combo";
+                }
+                return "Collect " + n + " combo coins";
             case 4:
-                return Vietnamese ? "Hạ " + n + " kẻ địch bằng tuyệt chiêu" : "Kill " + n + " enemies with the ultimate";
+                if (Vietnamese)
+                {
+                    return "Hạ " + n + " kẻ địch bằng tuyệt chiêu";
+                }
+                return "Kill " + n + " enemies with the ultimate";
             case 5:
-                return Vietnamese ? "Sống sót " + n + " giây trong một lượt" : "Survive " + n + " seconds in one run";
+                if (Vietnamese)
+                {
+                    return "Sống sót " + n + " giây trong một lượt";
+                }
+                return "Survive " + n + " seconds in one run";
             case 6:
-                return Vietnamese ? "Hạ " + n + " kẻ địch không đánh trượt" : "Kill " + n + " enemies without a miss";
+                if (Vietnamese)
+                {
+                    return "Hạ " + n + " kẻ địch không đánh trượt";
+                }
+                return "Kill " + n + " enemies without a miss";
             case 7:
-                return Vietnamese ? "Mở khóa một vũ khí" : "Unlock a weapon";
+                if (Vietnamese)
+                {
+                    return "Mở khóa một vũ khí";
+                }
+                return "Unlock a weapon";
             default:
-                return Vietnamese ? "Mở khóa một chiếc mũ" : "Unlock a helmet";
+                if (Vietnamese)
+                {
+                    return "Mở khóa một chiếc mũ";
+                }
+                return "Unlock a helmet";
         }
     }
     public string BossText()
     {
-        return Vietnamese ? "Đánh bại trùm" : "Defeat the boss";
+        if (Vietnamese)
+        {
+            return "Đánh bại trùm";
+        }
+        return "Defeat the boss";
     }
 }

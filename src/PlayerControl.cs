@@ -115,7 +115,12 @@ public class PlayerControl : MonoBehaviour
         }
         anim.AnimationState.AddAnimation(0, "idle", true, 0.3f);
         atkCount++;
-        if (atkCount > (PlayerVip ? 4 : 3))
+        int chain = 3;
+        if (PlayerVip)
+        {
+            chain = 4;
+        }
+        if (atkCount > chain)
         {
             atkCount = 1;
         }
@@ -132,7 +137,14 @@ public class PlayerControl : MonoBehaviour
         // dir is read after the wind-up, because DragLeft sets it only after calling HeavyAttack.
         yield return new WaitForSeconds(0.1f);
         SetWeapon(true);
-        GameControl.gamecontrol.MoveHeavy(dir == 0 ? 6.2f : -6.2f, TimeHeavy);
+        if (dir == 0)
+        {
+            GameControl.gamecontrol.MoveHeavy(6.2f, TimeHeavy);
+        }
+        else
+        {
+            GameControl.gamecontrol.MoveHeavy(-6.2f, TimeHeavy);
+        }
         yield return new WaitForSeconds(TimeHeavy);
         SetWeapon(UseUltimate);
         HeavyAtk = false;

@@ -7,12 +7,6 @@ public abstract class UITweener : MonoBehaviour
     float factor;
     int direction = 1;
 
-    // Where the tween stands, 0 at its start and 1 at its end.
-    public float tweenFactor
-    {
-        get { return factor; }
-    }
-
     public void PlayForward()
     {
         Play(1);

@@ -52,12 +52,6 @@ namespace Spine
             track.time = 0f;
         }
 
-        // The entry playing on a track, or null.
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            return trackIndex < tracks.Count ? tracks[trackIndex].current : null;
-        }
-
         public void Update(float delta)
         {
             float step = delta * TimeScale;

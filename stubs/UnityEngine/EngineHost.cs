@@ -475,7 +475,7 @@ namespace UnityEngine
         {
             BoxCollider b3 = c as BoxCollider;
             BoxCollider2D b2 = c as BoxCollider2D;
-            Vector2 center = (Vector2)c.transform.position + (b3 != null ? (Vector2)b3.center : b2.offset);
+            Vector2 center = c.transform.position;
             Vector2 half = (b3 != null ? (Vector2)b3.size : b2.size) * 0.5f;
             min = center - half;
             max = center + half;

@@ -12,7 +12,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
@@ -24,26 +23,23 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 offset;
         public Vector2 size = new Vector2(1, 1);
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
 
+        // A body of mass 1, as no caller sets another.
         public void AddForce(Vector2 force)
         {
-            velocity = velocity + force * (Time.fixedDeltaTime / mass);
+            velocity = velocity + force * Time.fixedDeltaTime;
         }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
     }
 
     public static class Physics2D
@@ -66,8 +62,6 @@ namespace UnityEngine
                 {
                     best = enter;
                     hit.collider = c;
-                    hit.distance = enter;
-                    hit.point = origin + d * enter;
                 }
             }
             return hit;
