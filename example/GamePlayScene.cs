@@ -66,11 +66,12 @@ public static class GamePlayScene
         game.PrefabCoin = Go("Coin", train.transform, false);
         game.PrefabCoin.AddComponent<BoxCollider2D>().isTrigger = true;
         Fill(game.PrefabCoin.AddComponent<ControlCoin>());
+        game.UltimateBar = Go("UltimateBar", ingame);
+        // The three skill buttons on the bar, each filled by its own sprite.
         foreach (string slot in new[] { "Fill1", "Fill2", "Fill3" })
-            typeof(GameControl).GetField(slot).SetValue(game, Go(slot, ingame));
+            typeof(GameControl).GetField(slot).SetValue(game, Go(slot, game.UltimateBar.transform));
         foreach (GameObject fill in new[] { game.Fill1, game.Fill2, game.Fill3 })
             fill.AddComponent<UISprite>().fillAmount = 0;
-        game.UltimateBar = Go("UltimateBar", ingame);
         game.BtnUltimateVIP = Go("BtnUltimateVIP", ingame);
         game.RageBar = Go("RageBar", ingame).AddComponent<UI2DSprite>();
         game.textPointingame = Label("Score", ingame, "0");
@@ -87,10 +88,11 @@ public static class GamePlayScene
             game.Blood[i] = Go("Blood" + (i + 1), ingame, false);
             game.PosBlood[i] = Tween<TweenPosition>(game.Blood[i]);
             game.AlphaBlood[i] = Fade(game.Blood[i], 1);
+            game.AlphaBlood[i].from = 1;
             game.AlphaBlood[i].to = 0;
             game.ScaleBlood[i] = Tween<TweenScale>(game.Blood[i]);
         }
-        game.ParticleRageBar = Go("ParticleRageBar", ingame, false);
+        game.ParticleRageBar = Go("ParticleRageBar", game.RageBar.transform, false);
         game.Particle = Prefab("Particle");
         game.Particle.AddComponent<Animator>();
         game.prefabKiemKhi = Prefab("KiemKhi");
@@ -155,6 +157,9 @@ public static class GamePlayScene
         menu.BtnCoinMenu = Box3(Go("BtnCoinMenu", home), Vector3.one, false).gameObject;
         menu.BtnFB = Go("BtnFB", home);
         menu.BtnInsta = Go("BtnInsta", home);
+        menu.BtnBuyVip = Go("BtnBuyVip", shop);
+        menu.BtnNextChar = Go("BtnNextChar", shop);
+        menu.BtnBackChar = Go("BtnBackChar", shop);
         menu.OpenGift = Go("OpenGift", home);
         menu.textShop = Go("textShop", home).AddComponent<TextMesh>();
         menu.textShop.gameObject.AddComponent<MeshRenderer>();
@@ -196,6 +201,7 @@ public static class GamePlayScene
                 weapon.ID = g * 3 + k;
                 weapon.IDtype = g + 1;
                 ItemParts(weapon, "weapon_" + weapon.ID);
+                Item(weapon);
             }
         }
         Transform hatGrid = Grid(menu.GridHelmet.transform);
@@ -208,6 +214,7 @@ public static class GamePlayScene
                 hat.ID = g * 4 + k;
                 hat.IDHelmet = hat.ID == 0 ? 42 : 50 + hat.ID;
                 ItemParts(hat, "helmet_" + hat.IDHelmet);
+                Item(hat);
             }
         }
 
@@ -220,6 +227,7 @@ public static class GamePlayScene
             AddCoin pack = Go(packs[i], menu.GridPack.transform).AddComponent<AddCoin>();
             pack.IDcoin = packIds[i];
             pack.LabelSL = Label("Amount", pack.transform, "");
+            Button(pack.gameObject, pack, "Addcoin");
             if (pack.IDcoin == 1)
                 menu.x2Coin = pack;
         }
@@ -231,6 +239,7 @@ public static class GamePlayScene
             upgrade.Price = 500;
             upgrade.lblPrice = Label("Price", upgrade.transform, "");
             upgrade.Nutlv = Go("Level", upgrade.transform).AddComponent<UISprite>();
+            Button(upgrade.gameObject, upgrade, "Buyitem");
             Fill(upgrade);
         }
         Fill(menu);
@@ -275,6 +284,34 @@ public static class GamePlayScene
         language.Yougain = Label("Yougain", menu.PanelTraThuong.transform, "");
         LuckySpinUI spin = Go("LuckySpin", menu.PanelTraThuong.transform).AddComponent<LuckySpinUI>();
         spin.sprIcon = Go("Icon", spin.transform).AddComponent<UISprite>();
+
+        // The buttons, each on the panel where it sits and linked to the method its onClick calls.
+        Buttons(home, menu, "GameStart", "BtnMenu");
+        Buttons(menu.PanelMenu.transform, menu, "BtnBack", "BtnGoal", "BtnSetting", "BtnStats");
+        Buttons(setting, menu, "BtnSoundOn", "BtnSoundOff", "BtnMusicOn", "BtnMusicOff", "BtnNext", "BtnPrevious", "Termofuse", "Policy");
+        Buttons(setting, game, "ResetData");
+        Buttons(shop, menu, "BtnBackShop", "BtnSpecialSkill", "BtnWeapon", "BtnHat", "BtnPurchase", "BtnVipAccess", "BtnInfo");
+        Buttons(menu.PanelVipAcess.transform, menu, "BtnBackVipAcess");
+        Buttons(menu.PanelDieukien.transform, menu, "BtnBackDieukien");
+        Buttons(ingame, menu, "BtnSettingIngame");
+        Buttons(menu.PanelSettingIngame.transform, menu, "BtnResume", "BtnHome");
+        Buttons(menu.PanelGameOver.transform, menu, "Replay", "BtnHome");
+        Buttons(menu.PanelTraThuong.transform, menu, "BtnClaimTrathuong");
+        Buttons(data.GroupDailyBonus.transform, data, "ClaimDaily", "ClaimDailyX2");
+        Button(menu.BienShop.gameObject, menu, "BtnShop");
+        Button(menu.BtnCoinMenu, menu, "BtnCoin");
+        Button(menu.BtnFB, menu, "BtnFaceBook");
+        Button(menu.BtnInsta, menu, "BtnInstaGram");
+        Button(menu.OpenGift, menu, "BtnOpenGift");
+        Button(menu.BtnBuyVip, menu, "BtnPurchaseVip");
+        Button(menu.BtnNextChar, menu, "BtnChooseChar");
+        Button(menu.BtnBackChar, menu, "BtnChooseChar");
+        Button(menu.ButtonUnlockRandom, menu, "BtnUnlockRandom");
+        Button(menu.ButtonWatchVideo, menu, "BtnWatchVideo");
+        Button(game.BtnUltimateVIP, game, "Ultimate");
+        Button(game.Fill1, game, "Ultimate1");
+        Button(game.Fill2, game, "Ultimate2");
+        Button(game.Fill3, game, "Ultimate3");
     }
 
     static GameObject Go(string name, Transform parent, bool active = true)
@@ -338,6 +375,29 @@ public static class GamePlayScene
         box.size = size;
         box.isTrigger = true;
         return box;
+    }
+
+    // A button as NGUI's: a box collider, and its onClick's target and method.
+    static void Button(GameObject button, MonoBehaviour target, string method)
+    {
+        if (button.GetComponent<Collider>() == null)
+            Box3(button, Vector3.one, false);
+        ButtonLink link = button.AddComponent<ButtonLink>();
+        link.target = target;
+        link.method = method;
+    }
+
+    static void Buttons(Transform panel, MonoBehaviour target, params string[] methods)
+    {
+        foreach (string method in methods)
+            Button(Go(method, panel), target, method);
+    }
+
+    // A shop item is pressed to choose it; a drag of its grid centres its group (bla).
+    static void Item(MonoBehaviour item)
+    {
+        Button(item.gameObject, item, "ChooseItem");
+        Button(item.gameObject, item, "bla");
     }
 
     static PlayerControl Fighter(string name, bool vip, Transform shop)

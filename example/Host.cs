@@ -1,6 +1,6 @@
 // The host's part that Unity plays for this game: it loads the GamePlay scene, runs frames at
 // Application.targetFrameRate, feeds input the way NGUI's UICamera and buttons do, and reports
-// what a player would see change.
+// what a player would see change. Its buttons are those of the scene: only a shown one can be pressed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -62,10 +62,10 @@ public class Host
         }
         else if (word.Length == 2)
         {
-            GameObject target = GameObject.Find(word[0]);
-            if (target == null)
-                return new List<string> { "no active object named " + word[0] };
-            target.SendMessage(word[1]);
+            ButtonLink button = Button(word[0], word[1]);
+            if (button == null)
+                return new List<string> { word[0] + " " + word[1] + ": no such button shown" };
+            button.target.gameObject.SendMessage(button.method);
         }
         else if (word.Length > 0)
         {
@@ -73,6 +73,19 @@ public class Host
         }
         Wait(0.2f);
         return Changes();
+    }
+
+    // The button whose onClick calls that method of that object, while a player can press it: shown,
+    // and its collider on.
+    static ButtonLink Button(string target, string method)
+    {
+        foreach (ButtonLink link in UnityEngine.Object.FindObjectsOfType<ButtonLink>())
+        {
+            Collider box = link.GetComponent<Collider>();
+            if (link.target.name == target && link.method == method && Shown(link.transform) && box.enabled)
+                return link;
+        }
+        return null;
     }
 
     // A press at x from the screen centre; a drag moves it by dx before the release.

@@ -136,6 +136,7 @@ public class GameplayTests
         Assert.Equal(2 + boom, Kills);
         Assert.Equal(0, G.RageCount);
         Assert.False(G.RageBar.gameObject.activeSelf);
+        Assert.False(G.ParticleRageBar.activeInHierarchy);
 
         Play.Start(Prefs(("buyVip", 1), ("ChoosePlayer", 1)));
         Assert.True(Me.PlayerVip && G.BtnUltimateVIP.activeSelf && !G.UltimateBar.activeSelf);
@@ -203,7 +204,7 @@ public class GameplayTests
         Assert.Empty(G.rightList);
         Assert.False(Me.isDie);
         Play.Run("MenuControl GameStart");
-        shown = Play.Run("MenuControl BtnHome");
+        shown = Play.Run("MenuControl BtnSettingIngame", "MenuControl BtnHome");
         Assert.Contains("PanelHome opened", shown);
         Assert.Contains("PanelIngame closed", shown);
     }
@@ -311,7 +312,7 @@ public class GameplayTests
         int coins = CoinManager.coinmanger.Coin;
         Assert.Contains("PanelTraThuong closed", Play.Run("MenuControl BtnClaimTrathuong"));
         Assert.Equal(coins + 400, CoinManager.coinmanger.Coin);
-        Play.Run("MenuControl Replay");
+        Play.Run("MenuControl BtnSettingIngame", "MenuControl BtnHome");
         Assert.Equal(6, MissionManager.missionmanager.LevelMission);
         Assert.False(MissionManager.missionmanager.BattleBoss);
     }
@@ -322,14 +323,14 @@ public class GameplayTests
         Play.Start();
         Play.Run("MenuControl GameStart");
         Strike();
-        Play.Run("MenuControl BtnHome", "MenuControl BtnMenu");
+        Play.Run("MenuControl BtnSettingIngame", "MenuControl BtnHome", "MenuControl BtnMenu");
         List<string> shown = Play.Run("MenuControl BtnGoal");
         Assert.Contains("Level: LEVEL 1", shown);
         Assert.Contains("Task1: Kill 15 enemies", shown);
         Assert.Contains("Progress1: 1/15", shown);
         Assert.Contains("Task2: Collect 2 combo coins", shown);
         Assert.Contains("Task3: Survive 35 seconds in one run", shown);
-        shown = Play.Run("MenuControl BtnNext", "MenuControl BtnGoal");
+        shown = Play.Run("MenuControl BtnSetting", "MenuControl BtnNext", "MenuControl BtnGoal");
         Assert.Contains("Level: CẤP ĐỘ 1", shown);
         Assert.Contains("Task1: Hạ 15 kẻ địch", shown);
     }
@@ -350,7 +351,7 @@ public class GameplayTests
 
         Play.Start();
         Play.Run("key X");
-        Assert.Single(G.Blood, b => b.activeSelf);
+        Assert.Single(G.Blood, b => b.activeSelf && b.GetComponent<TweenAlpha>().value > 0);
         Play.Run("MenuControl GameStart");
         Strike();
         Animator particle = UnityEngine.Object.FindObjectsOfType<Animator>().Single(a => a.name == "Particle(Clone)");
@@ -406,7 +407,7 @@ public class GameplayTests
         m = MissionManager.missionmanager;
         m.nhiemvu[0].Soluonghientai = m.nhiemvu[0].TargetValue;
         m.nhiemvu[1].Soluonghientai = m.nhiemvu[1].TargetValue;
-        Play.Run("MenuControl BtnGoal");
+        Play.Run("MenuControl BtnMenu", "MenuControl BtnGoal");
         Assert.Equal(1, m.LevelMission);
         for (int level = 1; level < 50; level++)
         {

@@ -37,14 +37,22 @@ public static class Play
         Host.Changes();
     }
 
-    /// <summary>Runs the commands as typed in the example and returns all they printed.</summary>
+    /// <summary>Runs the commands as typed in the example and returns all they printed; each press finds its button.</summary>
     public static List<string> Run(params string[] commands)
     {
         List<string> printed = new List<string>();
         foreach (string command in commands)
             printed.AddRange(Host.Run(command));
         Assert.Equal(0, EngineHost.Errors);
+        Assert.DoesNotContain(printed, line => line.EndsWith(": no such button shown"));
         return printed;
+    }
+
+    /// <summary>Starts the game again with what it saved, as after the player quits and comes back.</summary>
+    public static void Relaunch()
+    {
+        Host = new Host();
+        Host.Changes();
     }
 }
 

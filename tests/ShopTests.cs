@@ -268,7 +268,8 @@ public class ShopTests
         Assert.Same(game.Player[1], game.CurrentPlayer);
         Assert.Equal(1, PlayerPrefs.GetInt("ChoosePlayer"));
 
-        Play.Run("MenuControl DeactiveVIP");
+        // As the store's wrapper would: no button calls it.
+        MenuControl.menucontrol.DeactiveVIP();
         Assert.Equal(0, PlayerPrefs.GetInt("buyVip"));
         Assert.Same(game.Player[0], game.CurrentPlayer);
         Assert.True(M.BtnBuyVip.activeSelf);
@@ -285,7 +286,7 @@ public class ShopTests
         Play.Run("MenuControl BtnSetting");
         Assert.Null(Sound.sound.Audio.clip);
 
-        Play.Run("MenuControl BtnHome");
+        Play.Relaunch();
         Assert.True(Sound.SoundOff);
         Assert.True(M.NutSound.transform.GetChild(1).gameObject.activeSelf);
         Assert.True(M.NutMusic.transform.GetChild(1).gameObject.activeSelf);
@@ -391,10 +392,24 @@ public class ShopTests
         Assert.Equal(400, Coins);
         Assert.Null(GameObject.Find("BtnFB"));
         Assert.Null(GameObject.Find("BtnInsta"));
-        Play.Run("MenuControl BtnHome");
+        Play.Relaunch();
         Assert.False(M.BtnFB.activeSelf);
         Assert.False(M.BtnInsta.activeSelf);
         Assert.Equal(400, Coins);
+    }
+
+    // Rule: a hidden button can't be pressed.
+    [Fact]
+    public void AHiddenButtonIsRefused()
+    {
+        Play.Start();
+        Play.Run("MenuControl BtnFaceBook", "MenuControl BtnShop");
+        Assert.Equal(new[] { "MenuControl BtnFaceBook: no such button shown" }, Play.Host.Run("MenuControl BtnFaceBook"));
+        Assert.Equal(new[] { "MenuControl BtnChooseChar: no such button shown" }, Play.Host.Run("MenuControl BtnChooseChar"));
+        Play.Run("wait 1");
+        Assert.Equal(200, Coins);
+        Assert.Equal(0, PlayerPrefs.GetInt("ChoosePlayer"));
+        Assert.Same(Play.Game.Player[0], Play.Game.CurrentPlayer);
     }
 
     // Rules: claimed days, reset after day 10, the date check.
@@ -426,7 +441,7 @@ public class ShopTests
         Assert.Equal("none", PlayerPrefs.GetString("daily", "none"));
         Assert.Equal(Stamp(0, 0), PlayerPrefs.GetString("DailyBonus"));
         PlayerPrefs.SetString("DailyBonus", Stamp(1, 0));
-        Play.Run("MenuControl BtnHome");
+        Play.Relaunch();
         Assert.True(DataManager.Data.PanelDailyBonus.activeSelf);
         Assert.Equal("TODAY", DataManager.Data.listDailyItem[0].LabelDay.text);
         Assert.False(DataManager.Data.listDailyItem[9].TabClaimed.activeSelf);
