@@ -737,6 +737,7 @@ public class GameControl : MonoBehaviour
             return;
         }
         CurrentPlayer.Ultimate(2);
+        Fill2.GetComponent<UISprite>().fillAmount = 0;
         StartCoroutine(CountdownUltimate(0f, TimeUltimate2, TimeUltimate2, Fill2));
     }
     public void Ultimate3()
@@ -756,6 +757,7 @@ public class GameControl : MonoBehaviour
             return;
         }
         CurrentPlayer.Ultimate(3);
+        Fill3.GetComponent<UISprite>().fillAmount = 0;
         StartCoroutine(CountdownUltimate(0f, TimeUltimate3, TimeUltimate3, Fill3));
     }
     IEnumerator Coinspawn(float timesinh)

@@ -85,7 +85,7 @@ public class HelmetChoose : MonoBehaviour {
     }
     public void bla()
     {
-        MenuControl.menucontrol.GridWeaponCenterOnchild(transform.parent);
+        MenuControl.menucontrol.GridHelmet.transform.GetChild(0).GetComponent<UICenterOnChild>().CenterOn(transform.parent);
     }
     public void Ting(bool bla, bool blo)
     {

@@ -82,6 +82,8 @@ public class MenuControl : MonoBehaviour {
 	public GameObject KhungName;
 
 	int RewardCoin;
+	// The balance when the run started; at game over the panel shows what the run earned.
+	public int CoinStartRun;
 	GameObject CenterWeapon;
 	GameObject CenterHat;
 	public List<WeaponChoose> weapon = new List<WeaponChoose>();
@@ -184,6 +186,7 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public void GameStart(){
+		CoinStartRun = CoinManager.coinmanger.Coin;
 		ControlX2Coin ();
 		GameControl.isStart = true;
 		PanelHome.SetActive (false);
@@ -207,12 +210,12 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	void ControlX2Coin(){
-		// One charge of double coins is spent each round while any remain; x2Coin then refreshes
-		// its display.
+		// x2Coin sets this round's multiplier from the charges left, then one charge is spent while
+		// any remain; the shop shows the new count when the scene reloads.
+		x2Coin.ControlSL ();
 		if (Int.SLx2Coin > 0) {
 			Int.SLx2Coin--;
 		}
-		x2Coin.ControlSL ();
 	}
 
 	/// <summary>
@@ -398,6 +401,7 @@ public class MenuControl : MonoBehaviour {
 		PlayerPrefs.SetInt ("buyVip", 1);
 		PlayerPrefs.SetInt ("ChoosePlayer", 1);
 		GameControl.gamecontrol.ControlCurrentChar ();
+		GameControl.gamecontrol.ControlUltimateBar ();
 		ChangeCharacter (false, false, false, true);
 		GameControl.gamecontrol.BtnUltimateVIP.SetActive (true);
 		GameControl.gamecontrol.UltimateBar.SetActive (false);
@@ -408,6 +412,7 @@ public class MenuControl : MonoBehaviour {
 		PlayerPrefs.SetInt ("buyVip", 0);
 		PlayerPrefs.SetInt ("ChoosePlayer", 0);
 		GameControl.gamecontrol.ControlCurrentChar ();
+		GameControl.gamecontrol.ControlUltimateBar ();
 		ChangeCharacter (true, false, true, false);
 	}
 

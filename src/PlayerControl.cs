@@ -256,6 +256,7 @@ public class PlayerControl : MonoBehaviour
         GameControl.isStart = false;
         GameControl.gamecontrol.ControlEndgame();
         MenuControl.menucontrol.ScoreSurvivalTime.text = MenuControl.menucontrol.TimeIngame.ToString();
+        MenuControl.menucontrol.ScoreCoinCollect.text = (CoinManager.coinmanger.Coin - MenuControl.menucontrol.CoinStartRun).ToString();
         MenuControl.menucontrol.PanelGameOver.SetActive(true);
     }
     public void ChangeSlotHelmet(int id)

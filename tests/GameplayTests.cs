@@ -156,7 +156,10 @@ public class GameplayTests
         Play.Run("MenuControl GameStart");
         Fight(() => Fill(G.Fill3) >= 1, 40);
         Assert.Contains("BonusPoint: x2", Play.Run("GameControl Ultimate3"));
-        Play.Run("GameControl Ultimate2", "GameControl Ultimate1");
+        Assert.Equal(0, Fill(G.Fill3));
+        Play.Run("GameControl Ultimate2");
+        Assert.Equal(0, Fill(G.Fill2));
+        Play.Run("GameControl Ultimate1");
         Assert.True(Me.immortal && Me.TimeUltimate);
         GameObject[] slots = { G.Fill1, G.Fill2, G.Fill3 };
         for (int i = 0; i < 6; i++)
@@ -181,12 +184,15 @@ public class GameplayTests
     }
 
     [Fact]
-    public void Job06_ContactKills_GameOverPanel_EnemiesFrozen_ClockStops_ReplayAndHomeReload()
+    public void Job06_ContactKills_GameOverPanel_RunsCoins_EnemiesFrozen_ClockStops_ReplayAndHomeReload()
     {
-        Play.Start();
+        Play.Start(Prefs(("Coin", 500)));
         Play.Run("MenuControl GameStart");
+        Strike();
         List<string> shown = Play.Run("wait 6");
         Assert.Contains("PanelGameOver opened", shown);
+        Assert.True(CoinManager.coinmanger.Coin > 500);
+        Assert.Contains("CoinCollect: " + (CoinManager.coinmanger.Coin - 500), shown);
         Assert.True(Me.isDie);
         Assert.False(GameControl.isStart);
         Assert.Equal(Play.Menu.lblTimeingame.text, Play.Menu.ScoreSurvivalTime.text);

@@ -139,6 +139,7 @@ public class ShopTests
         Play.Start(() => PlayerPrefs.SetString("helmetunlock", "0-2"));
         Play.Run("MenuControl BtnShop");
         Expect("MenuControl BtnHat", "WeaponName: Hat", "PriceUnlock: 400");
+        Expect("Helmet5 bla", "PriceUnlock: 800");
         Play.Run("Helmet3 ChooseItem");
         Assert.Equal(0, PlayerPrefs.GetInt("chooseHelmet"));
         Play.Run("Helmet2 ChooseItem");
@@ -241,8 +242,21 @@ public class ShopTests
         Assert.Equal(1, PlayerPrefs.GetInt("PremiumPack"));
         Play.Run("MenuControl BtnBackShop", "MenuControl GameStart");
         Assert.Equal(9, Int.SLx2Coin);
-        Assert.Equal("x9", M.x2Coin.LabelSL.text);
         Assert.Equal(2, Play.Game.xCoin);
+    }
+
+    // Rule: the run that spends the last double-coin use plays at x2, the next at x1.
+    [Fact]
+    public void TheLastDoubleCoinUsePlaysAtX2()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Soluong", 1));
+        Play.Run("MenuControl GameStart");
+        Assert.Equal(2, Play.Game.xCoin);
+        Assert.Equal(0, Int.SLx2Coin);
+        Play.Relaunch();
+        Assert.Equal("x0", M.x2Coin.LabelSL.text);
+        Play.Run("MenuControl GameStart");
+        Assert.Equal(1, Play.Game.xCoin);
     }
 
     // Job 20
@@ -256,6 +270,7 @@ public class ShopTests
         Assert.Equal(1, PlayerPrefs.GetInt("buyVip"));
         Assert.Same(game.Player[1], game.CurrentPlayer);
         Assert.True(game.PlayerInShop[1].gameObject.activeSelf);
+        Assert.Equal(2, game.bonusPlayerVip);
         Assert.True(game.BtnUltimateVIP.activeSelf);
         Assert.False(game.UltimateBar.activeSelf);
         Assert.False(M.BtnBuyVip.activeSelf);
@@ -273,6 +288,8 @@ public class ShopTests
         Assert.Equal(0, PlayerPrefs.GetInt("buyVip"));
         Assert.Same(game.Player[0], game.CurrentPlayer);
         Assert.True(M.BtnBuyVip.activeSelf);
+        Assert.True(game.UltimateBar.activeSelf && !game.BtnUltimateVIP.activeSelf);
+        Assert.Equal(1, game.bonusPlayerVip);
     }
 
     // Job 21: sound and music
