@@ -401,10 +401,8 @@ public class MenuControl : MonoBehaviour {
 		PlayerPrefs.SetInt ("buyVip", 1);
 		PlayerPrefs.SetInt ("ChoosePlayer", 1);
 		GameControl.gamecontrol.ControlCurrentChar ();
-		GameControl.gamecontrol.ControlUltimateBar ();
 		ChangeCharacter (false, false, false, true);
-		GameControl.gamecontrol.BtnUltimateVIP.SetActive (true);
-		GameControl.gamecontrol.UltimateBar.SetActive (false);
+		GameControl.gamecontrol.ControlUltimateBar ();
 	}
 
 	public void DeactiveVIP(){
