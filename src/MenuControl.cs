@@ -401,8 +401,10 @@ public class MenuControl : MonoBehaviour {
 		PlayerPrefs.SetInt ("buyVip", 1);
 		PlayerPrefs.SetInt ("ChoosePlayer", 1);
 		GameControl.gamecontrol.ControlCurrentChar ();
-		ChangeCharacter (false, false, false, true);
 		GameControl.gamecontrol.ControlUltimateBar ();
+		ChangeCharacter (false, false, false, true);
+		GameControl.gamecontrol.BtnUltimateVIP.SetActive (true);
+		GameControl.gamecontrol.UltimateBar.SetActive (false);
 	}
 
 	public void DeactiveVIP(){
