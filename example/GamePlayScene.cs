@@ -154,7 +154,7 @@ public static class GamePlayScene
         Go("0", menu.Country.transform, false);
         Go("1", menu.Country.transform, false);
         menu.BienShop = Box3(Go("BienShop", home), Vector3.one, false);
-        menu.BtnCoinMenu = Box3(Go("BtnCoinMenu", home), Vector3.one, false).gameObject;
+        menu.BtnCoinMenu = Go("BtnCoinMenu", home);
         menu.BtnFB = Go("BtnFB", home);
         menu.BtnInsta = Go("BtnInsta", home);
         menu.BtnBuyVip = Go("BtnBuyVip", shop);
@@ -178,8 +178,8 @@ public static class GamePlayScene
         menu.LabelPriceUnlock = Label("PriceUnlock", items, "");
         menu.NutWeapon = Go("NutWeapon", items);
         menu.NutHat = Go("NutHat", items);
-        menu.ButtonUnlockRandom = Box3(Go("ButtonUnlockRandom", items), Vector3.one, false).gameObject;
-        menu.ButtonWatchVideo = Box3(Go("ButtonWatchVideo", items), Vector3.one, false).gameObject;
+        menu.ButtonUnlockRandom = Go("ButtonUnlockRandom", items);
+        menu.ButtonWatchVideo = Go("ButtonWatchVideo", items);
         menu.ScrollWeapon = Go("ScrollWeapon", items).AddComponent<UIScrollView>();
         menu.ScrollHat = Go("ScrollHat", items).AddComponent<UIScrollView>();
         menu.GachduoiShop = new UISprite[4];
