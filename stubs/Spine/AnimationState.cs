@@ -26,7 +26,7 @@ namespace Spine
         {
             Track track = GetTrack(trackIndex);
             track.queue.Clear();
-            track.current = new TrackEntry(trackIndex, animationName, loop, 0f);
+            track.current = new TrackEntry(animationName, 0f);
             track.time = 0f;
             return track.current;
         }
@@ -35,7 +35,7 @@ namespace Spine
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
             Track track = GetTrack(trackIndex);
-            TrackEntry entry = new TrackEntry(trackIndex, animationName, loop, delay);
+            TrackEntry entry = new TrackEntry(animationName, delay);
             if (track.current == null && track.queue.Count == 0)
             {
                 track.time = 0f;
@@ -58,16 +58,11 @@ namespace Spine
             foreach (Track track in tracks)
             {
                 track.time += step;
-                if (track.current != null)
-                {
-                    track.current.TrackTime += step;
-                }
                 while (track.queue.Count > 0 && track.time >= track.queue[0].Delay)
                 {
                     TrackEntry next = track.queue[0];
                     track.queue.RemoveAt(0);
                     track.time -= next.Delay;
-                    next.TrackTime = track.time;
                     track.current = next;
                 }
             }
@@ -85,17 +80,12 @@ namespace Spine
 
     public class TrackEntry
     {
-        public readonly int TrackIndex;
         public readonly string AnimationName;
-        public readonly bool Loop;
         public readonly float Delay;
-        public float TrackTime;
 
-        public TrackEntry(int trackIndex, string animationName, bool loop, float delay)
+        public TrackEntry(string animationName, float delay)
         {
-            TrackIndex = trackIndex;
             AnimationName = animationName;
-            Loop = loop;
             Delay = delay;
         }
     }
