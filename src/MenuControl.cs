@@ -409,6 +409,8 @@ public class MenuControl : MonoBehaviour {
 
 	public void DeactiveVIP(){
 		BtnBuyVip.SetActive (true);
+		BtnBackChar.SetActive (false);
+		BtnNextChar.SetActive (false);
 		PlayerPrefs.SetInt ("buyVip", 0);
 		PlayerPrefs.SetInt ("ChoosePlayer", 0);
 		GameControl.gamecontrol.ControlCurrentChar ();
@@ -438,7 +440,7 @@ public class MenuControl : MonoBehaviour {
 		NutWeapon.SetActive (boolweapon);
 		NutHat.SetActive (boolhat);
 		// The character arrows are only turned on here, never off, so for non-VIP players they
-		// stay as set in Start.
+		// stay as set in Start or DeactiveVIP.
 		if (PlayerPrefs.GetInt ("buyVip") == 1) {
 			BtnBackChar.SetActive (true);
 			BtnNextChar.SetActive (true);

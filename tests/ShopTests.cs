@@ -288,6 +288,7 @@ public class ShopTests
         Assert.Equal(0, PlayerPrefs.GetInt("buyVip"));
         Assert.Same(game.Player[0], game.CurrentPlayer);
         Assert.True(M.BtnBuyVip.activeSelf);
+        Assert.False(M.BtnNextChar.activeSelf || M.BtnBackChar.activeSelf);
         Assert.True(game.UltimateBar.activeSelf && !game.BtnUltimateVIP.activeSelf);
         Assert.Equal(1, game.bonusPlayerVip);
     }
