@@ -33,6 +33,7 @@ public class CoinManager : MonoBehaviour {
     {
         Coin += CoinPacks[id];
         PlayerPrefs.SetInt("Coin", Coin);
+        StopAllCoroutines();
         StartCoroutine(demdiem(CoinBanDau, Coin, 1f));
         CoinBanDau = Coin;
     }
@@ -40,6 +41,7 @@ public class CoinManager : MonoBehaviour {
     {
         Coin += intcoin;
         PlayerPrefs.SetInt("Coin", Coin);
+        StopAllCoroutines();
         StartCoroutine(demdiem(CoinBanDau, Coin, duration));
         CoinBanDau = Coin;
     }
@@ -47,6 +49,7 @@ public class CoinManager : MonoBehaviour {
     {
         Coin -= Price;
         PlayerPrefs.SetInt("Coin", Coin);
+        StopAllCoroutines();
         StartCoroutine(demdiem(CoinBanDau, Coin, 1f));
         CoinBanDau = Coin;
     }

@@ -567,6 +567,19 @@ public class ShopTests
         Assert.False(M.PanelTraThuong.activeSelf);
     }
 
+    // Rule: a coin change stops the count still running, so overlapping changes end on the balance.
+    [Fact]
+    public void OverlappingCoinChangesEndTheCounterOnTheBalance()
+    {
+        Play.Start();
+        CoinManager.coinmanger.AddCoinForPrice(5, 0.2f);
+        Play.Host.Wait(0.05f);
+        CoinManager.coinmanger.AddCoinForPrice(1, 0.1f);
+        Play.Host.Wait(1f);
+        Assert.Equal(6, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("6", CoinManager.coinmanger.txtCoinInGameplay.text);
+    }
+
     // Rule (mended fault 7): a balance equal to the price buys; less is refused.
     [Fact]
     public void RandomUnlockBuysWithABalanceEqualToThePrice()

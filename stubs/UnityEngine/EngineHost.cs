@@ -271,6 +271,15 @@ namespace UnityEngine
             }
         }
 
+        internal static void StopCoroutines(MonoBehaviour mb)
+        {
+            foreach (Coroutine co in coroutines)
+            {
+                if (co.owner == mb)
+                    co.done = true;
+            }
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (!Live(mb))

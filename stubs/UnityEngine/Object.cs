@@ -240,6 +240,11 @@ namespace UnityEngine
             return EngineHost.StartCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            EngineHost.StopCoroutines(this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             EngineHost.Invoke(this, methodName, time);
