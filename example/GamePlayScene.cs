@@ -201,7 +201,7 @@ public static class GamePlayScene
                 weapon.ID = g * 3 + k;
                 weapon.IDtype = g + 1;
                 ItemParts(weapon, "weapon_" + weapon.ID);
-                Item(weapon);
+                Item(weapon, menu.ScrollWeapon);
             }
         }
         Transform hatGrid = Grid(menu.GridHelmet.transform);
@@ -214,7 +214,7 @@ public static class GamePlayScene
                 hat.ID = g * 4 + k;
                 hat.IDHelmet = hat.ID == 0 ? 42 : 50 + hat.ID;
                 ItemParts(hat, "helmet_" + hat.IDHelmet);
-                Item(hat);
+                Item(hat, menu.ScrollHat);
             }
         }
 
@@ -378,13 +378,14 @@ public static class GamePlayScene
     }
 
     // A button as NGUI's: a box collider, and its onClick's target and method.
-    static void Button(GameObject button, MonoBehaviour target, string method)
+    static ButtonLink Button(GameObject button, MonoBehaviour target, string method)
     {
         if (button.GetComponent<Collider>() == null)
             Box3(button, Vector3.one, false);
         ButtonLink link = button.AddComponent<ButtonLink>();
         link.target = target;
         link.method = method;
+        return link;
     }
 
     static void Buttons(Transform panel, MonoBehaviour target, params string[] methods)
@@ -393,11 +394,11 @@ public static class GamePlayScene
             Button(Go(method, panel), target, method);
     }
 
-    // A shop item is pressed to choose it; a drag of its grid centres its group (bla).
-    static void Item(MonoBehaviour item)
+    // A shop item is pressed to choose it; a drag of its scroll view centres its group (bla).
+    static void Item(MonoBehaviour item, UIScrollView scroll)
     {
         Button(item.gameObject, item, "ChooseItem");
-        Button(item.gameObject, item, "bla");
+        Button(item.gameObject, item, "bla").scrollView = scroll;
     }
 
     static PlayerControl Fighter(string name, bool vip, Transform shop)

@@ -76,13 +76,14 @@ public class Host
     }
 
     // The button whose onClick calls that method of that object, while a player can press it: shown,
-    // and its collider on.
+    // its collider on, and for a drag its scroll view enabled.
     static ButtonLink Button(string target, string method)
     {
         foreach (ButtonLink link in UnityEngine.Object.FindObjectsOfType<ButtonLink>())
         {
             Collider box = link.GetComponent<Collider>();
-            if (link.target.name == target && link.method == method && Shown(link.transform) && box.enabled)
+            if (link.target.name == target && link.method == method && Shown(link.transform) && box.enabled
+                && (link.scrollView == null || link.scrollView.enabled))
                 return link;
         }
         return null;

@@ -430,6 +430,21 @@ public class ShopTests
         Assert.Same(Play.Game.Player[0], Play.Game.CurrentPlayer);
     }
 
+    // Rule: a spin disables the item's scroll view, so a drag is refused and the group paid for unlocks.
+    [Fact]
+    public void ADragDuringASpinIsRefused()
+    {
+        Play.Start(() => PlayerPrefs.SetInt("Coin", 1150));
+        Play.Run("MenuControl BtnShop", "Weapon4 bla", "MenuControl BtnUnlockRandom");
+        Assert.Equal(new[] { "Weapon16 bla: no such button shown" }, Play.Host.Run("Weapon16 bla"));
+        Play.Run("wait 2", "MenuControl BtnHat", "MenuControl BtnUnlockRandom");
+        Assert.Equal(new[] { "Helmet5 bla: no such button shown" }, Play.Host.Run("Helmet5 bla"));
+        Play.Run("wait 2");
+        Assert.Equal(0, Coins);
+        Assert.InRange(UnlockedWeapons()[1], 3, 5);
+        Assert.InRange(UnlockedHelmets()[1], 1, 3);
+    }
+
     // Rules: claimed days, reset after day 10, the date check.
     [Fact]
     public void DailyCycleKeepsClaimedDaysResetsAfterDayTenAndShowsOncePerDate()
