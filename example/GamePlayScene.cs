@@ -73,7 +73,7 @@ public static class GamePlayScene
         foreach (GameObject fill in new[] { game.Fill1, game.Fill2, game.Fill3 })
             fill.AddComponent<UISprite>().fillAmount = 0;
         game.BtnUltimateVIP = Go("BtnUltimateVIP", ingame);
-        game.RageBar = Go("RageBar", ingame).AddComponent<UI2DSprite>();
+        game.RageBar = Go("RageBar", ingame, false).AddComponent<UI2DSprite>();
         game.textPointingame = Label("Score", ingame, "0");
         game.TxtComboCoin = Label("ComboCoin", ingame, "");
         game.TxtComboCoin.gameObject.SetActive(false);

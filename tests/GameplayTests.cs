@@ -147,6 +147,7 @@ public class GameplayTests
         Assert.True(Kills > 0);
         Assert.Equal(2 * Kills, CoinManager.coinmanger.Coin);
         Assert.Equal(0, G.RageCount);
+        Assert.False(G.RageBar.gameObject.activeSelf);
     }
 
     [Fact]
