@@ -9,6 +9,7 @@ using UnityEngine;
 public class Host
 {
     readonly Dictionary<string, string> labels = new Dictionary<string, string>();
+    readonly Dictionary<TextMesh, string> meshes = new Dictionary<TextMesh, string>();
     readonly HashSet<string> panels = new HashSet<string>();
     string gui = "";
     int logged;
@@ -129,13 +130,14 @@ public class Host
         panels.UnionWith(open);
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
         {
-            if (!Shown(label.transform))
-                continue;
-            string key = Path(label.transform);
-            string before;
-            if (labels.TryGetValue(key, out before) ? before != label.text : !string.IsNullOrEmpty(label.text))
-                seen.Add(label.name + ": " + label.text);
-            labels[key] = label.text;
+            if (Shown(label.transform))
+                Compare(labels, Path(label.transform), label.name, label.text, seen);
+        }
+        // A TextMesh, such as an enemy's HP, is one per enemy under the same path.
+        foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+        {
+            if (Shown(mesh.transform))
+                Compare(meshes, mesh, mesh.name, mesh.text, seen);
         }
         if (EngineHost.GuiText != gui)
         {
@@ -143,6 +145,15 @@ public class Host
             seen.Add("screen: " + gui);
         }
         return seen;
+    }
+
+    // Adds "name: text" when the text differs from the last seen under that key, or is new and not empty.
+    static void Compare<T>(Dictionary<T, string> last, T key, string name, string text, List<string> seen)
+    {
+        string before;
+        if (last.TryGetValue(key, out before) ? before != text : !string.IsNullOrEmpty(text))
+            seen.Add(name + ": " + text);
+        last[key] = text;
     }
 
     // Shown unless faded out or scaled to nothing, itself or a parent.

@@ -238,8 +238,7 @@ public class GameplayTests
         Until(() => meatball.isCanGetHit && G.rightList.Count > 1);
         AIControl behind = G.rightList[1];
         behind.transform.position = meatball.transform.position + new Vector3(1, 0, 0);
-        Play.Run("tap right");
-        Assert.Equal((hp - 1).ToString(), meatball.HPtext.text);
+        Assert.Contains("HP: " + (hp - 1), Play.Run("tap right"));
         Assert.True(behind.Falling && !meatball.Falling);
         Assert.True(behind.transform.position.x > meatball.transform.position.x + 1);
 
