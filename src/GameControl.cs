@@ -535,6 +535,7 @@ public class GameControl : MonoBehaviour
         {
             return;
         }
+        CurrentPlayer.dir = 1;
         TrainPos.from = Train.transform.position;
         BG1Pos.from = Bg1.transform.position;
         BG2Pos.from = Bg2.transform.position;

@@ -96,6 +96,7 @@ public class GameplayTests
         shown = Strike("left");
         Assert.Contains("Score: 200", shown);
         Assert.True(G.Train.transform.position.x > train + 1);
+        Assert.Equal(1, Me.dir);
         Assert.Equal(200, PlayerPrefs.GetInt("highestpoint"));
         Assert.Equal("200", Play.Menu.ScoreHighest.text);
     }
