@@ -59,7 +59,7 @@ public static class GamePlayScene
         game.Bg3 = bg[2];
         game.baseDistance = 1;
         game.baseSide = 6;
-        // CoroUltimate fills every slot toward 30 at the start, so each slot takes 30 s.
+        // Each skill slot fills over 30 s.
         game.TimeUltimate = 30;
         game.TimeUltimate2 = 30;
         game.TimeUltimate3 = 30;

@@ -690,14 +690,14 @@ public class GameControl : MonoBehaviour
     }
    
     /// <summary>
-    /// Starts all three slot fills at the same time. Each one lerps toward 30 over its own
-    /// duration.
+    /// Starts all three slot fills at the same time. Each one lerps toward its own duration
+    /// over that duration, so it is full when the duration ends.
     /// </summary>
     public void CoroUltimate()
     {
-        StartCoroutine(CountdownUltimate(0f, 30f, TimeUltimate, Fill1));
-        StartCoroutine(CountdownUltimate(0f, 30f, TimeUltimate2, Fill2));
-        StartCoroutine(CountdownUltimate(0f, 30f, TimeUltimate3, Fill3));
+        StartCoroutine(CountdownUltimate(0f, TimeUltimate, TimeUltimate, Fill1));
+        StartCoroutine(CountdownUltimate(0f, TimeUltimate2, TimeUltimate2, Fill2));
+        StartCoroutine(CountdownUltimate(0f, TimeUltimate3, TimeUltimate3, Fill3));
     }
     public void Ultimate1()
     {

@@ -67,6 +67,7 @@ public class GameplayTests
     public void Job01_GameStart_HidesHome_EnemiesBothSides_CoinAfter4s_ClockAndSkillFills()
     {
         Play.Start();
+        G.TimeUltimate2 = 15;
         List<string> shown = Play.Run("MenuControl GameStart");
         Assert.Contains("PanelHome closed", shown);
         Assert.Contains("PanelIngame opened", shown);
@@ -76,7 +77,8 @@ public class GameplayTests
         shown = Play.Run("wait 4");
         Assert.Contains("Time: 4", shown);
         Assert.True(G.PrefabCoin.activeSelf);
-        Assert.All(new[] { G.Fill1, G.Fill2, G.Fill3 }, s => Assert.InRange(Fill(s), 0.1f, 0.2f));
+        Assert.All(new[] { G.Fill1, G.Fill3 }, s => Assert.InRange(Fill(s), 0.1f, 0.2f));
+        Assert.InRange(Fill(G.Fill2), 0.25f, 0.3f);
     }
 
     [Fact]
