@@ -148,12 +148,15 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	void Update () {
+		// Keys A (clear the saved data) and F (reload) are for the editor only, not a player's keyboard.
+#if UNITY_EDITOR
 		if (Input.GetKeyDown (KeyCode.A)) {
 			PlayerPrefs.DeleteAll ();
 		}
 		if (Input.GetKeyDown (KeyCode.F)) {
 			Replay ();
 		}
+#endif
 	}
 
 	void Tritra(){

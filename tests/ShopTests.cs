@@ -366,6 +366,8 @@ public class ShopTests
         });
         Assert.False(DataManager.Data.PanelDailyBonus.activeSelf);
         Play.Run("MenuControl BtnMenu");
+        Assert.DoesNotContain("PanelMenu closed", Play.Run("key A", "key F")); // editor keys only
+        Assert.Equal(900, PlayerPrefs.GetInt("Coin"));
         Expect("MenuControl Termofuse", "OpenURL http://studio.example/terms-of-service/");
         Expect("MenuControl Policy", "OpenURL http://studio.example/privacy-policy/");
         Expect("GameControl ResetData", "Coins: 0");
