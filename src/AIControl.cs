@@ -248,9 +248,9 @@ public class AIControl : MonoBehaviour
         else
         {
             RaycastHit2D hit = Physics2D.Raycast(Ray.transform.position, Vector3.left, 0.2f);
-            // The left-side cast also skips colliders that share this object's name, because that
-            // cast can start inside this enemy's own collider.
-            if (hit.collider != null && hit.collider.gameObject.name != name && hit.collider.name.Contains("AI") && Falling == true && Player.isDie == false)
+            // The left-side cast also skips this enemy's own collider, because that cast can start
+            // inside it.
+            if (hit.collider != null && hit.collider.gameObject != gameObject && hit.collider.name.Contains("AI") && Falling == true && Player.isDie == false)
             {
                 hit.collider.transform.GetComponent<AIControl>().AllsFallsDown(hit.collider.transform.position.x, hit.collider.transform.position.x -1f, 0.2f);
                 Falling = false;
