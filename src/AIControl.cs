@@ -580,6 +580,9 @@ public class AIControl : MonoBehaviour
                             if (damecount > 3)
                             {
                                 CheckPlayerDie();
+                                // If the player survived, that call has already killed this enemy.
+                                if (isDie)
+                                    return;
                             }
                         }
                     }
@@ -596,6 +599,9 @@ public class AIControl : MonoBehaviour
                             if (damecount > 3)
                             {
                                 CheckPlayerDie();
+                                // If the player survived, that call has already killed this enemy.
+                                if (isDie)
+                                    return;
                             }
                         }
                     }
